@@ -87,7 +87,7 @@ namespace Verse
 
 		public Pawn()
 		{
-			ageTracker = new() { pawn = this };
+			ageTracker = new(this);
 			genes = new() { pawn = this };
 			story = new() { pawn = this };
 			style = new() { pawn = this };
@@ -97,7 +97,8 @@ namespace Verse
 	public class Pawn_AgeTracker
 	{
 		static readonly LifeStageDef child = new() { defName = "Child" }, adult = new() { defName = "Adult" };
-		internal Pawn pawn;
+		private Pawn pawn;
+		public Pawn_AgeTracker(Pawn pawn) => this.pawn = pawn;
 		public int AgeBiologicalYears;
 		public LifeStageDef CurLifeStage => AgeBiologicalYears < 18 ? child : adult;
 	}
