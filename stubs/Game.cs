@@ -137,7 +137,6 @@ namespace Verse
 	public class Pawn_DrawTracker { public PawnRenderer renderer = new(); }
 	public class PawnRenderer { public bool graphicsDirty; public void SetAllGraphicsDirty() => graphicsDirty = true; }
 
-
 	public class Hediff { public HediffDef def; public BodyPartRecord part; }
 	public class HediffSet { public List<Hediff> hediffs = new(); }
 
