@@ -8,7 +8,7 @@ using Verse.AI;
 namespace Xoa
 {
 	[HarmonyPatch(typeof(Pawn_GeneTracker), "Notify_GenesChanged")]
-	public static class Pawn_geneTracker__Notify_GenesChanged
+	public static class Pawn_GeneTracker__Notify_GenesChanged_SlimyBody
 	{
 		[HarmonyPostfix]
 		public static void Postfix(Pawn_GeneTracker __instance, GeneDef addedOrRemovedGene)
