@@ -29,7 +29,7 @@ namespace Xoa
 		private static void Postfix(ref Pawn pawn)
 		{
 			// Pawns already gay or bisexual are left alone.
-			if (!pawn.story.traits.HasTrait(TraitDefOf.Gay) && !pawn.story.traits.HasTrait(TraitDefOf.Bisexual) && !pawn.story.traits.HasTrait(TraitDefOf.Bisexual) && XoaHelper.IsXoaMind(pawn))
+			if (!pawn.story.traits.HasTrait(TraitDefOf.Gay) && !pawn.story.traits.HasTrait(TraitDefOf.Bisexual) && XoaHelper.IsXoaMind(pawn))
 			{
 				// Sixty percent get Gay, the remaining forty percent Bisexual.
 				if (Rand.Value < 0.6f)
