@@ -34,13 +34,11 @@ namespace Xoa
 				// Sixty percent get Gay, the remaining forty percent Bisexual.
 				if (Rand.Value < 0.6f)
 				{
-					Trait trait = new Trait(TraitDefOf.Gay, 0, false);
-					pawn.story.traits.GainTrait(trait);
+					pawn.story.traits.GainTrait(new Trait(TraitDefOf.Gay, 0, false));
 				}
 				else
 				{
-					Trait trait = new Trait(TraitDefOf.Bisexual, 0, false);
-					pawn.story.traits.GainTrait(trait);
+					pawn.story.traits.GainTrait(new Trait(TraitDefOf.Bisexual, 0, false));
 				}
 			}
 		}
