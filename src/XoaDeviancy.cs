@@ -28,8 +28,8 @@ namespace Xoa
 		[HarmonyPostfix]
 		private static void Postfix(ref Pawn pawn)
 		{
-			// Pawns already gay or bisexual are left alone.
-			if (!pawn.story.traits.HasTrait(TraitDefOf.Gay) && !pawn.story.traits.HasTrait(TraitDefOf.Bisexual) && XoaHelper.IsXoaMind(pawn))
+			// Pawns already gay, bisexual or asexual are left alone.
+			if (!pawn.story.traits.HasTrait(TraitDefOf.Gay) && !pawn.story.traits.HasTrait(TraitDefOf.Bisexual) && !pawn.story.traits.HasTrait(TraitDefOf.Asexual) && XoaHelper.IsXoaMind(pawn))
 			{
 				// Sixty percent get Gay, the remaining forty percent Bisexual.
 				if (Rand.Value < 0.6f)

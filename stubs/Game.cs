@@ -168,7 +168,7 @@ namespace RimWorld
 	public class TraitDef : Def { }
 	public static class BodyTypeDefOf { public static BodyTypeDef Male = new() { defName = "Male" }, Female = new() { defName = "Female" }; }
 	public static class BeardDefOf { public static BeardDef NoBeard = new() { defName = "NoBeard" }; }
-	public static class TraitDefOf { public static TraitDef Gay = new() { defName = "Gay" }, Bisexual = new() { defName = "Bisexual" }; }
+	public static class TraitDefOf { public static TraitDef Gay = new() { defName = "Gay" }, Bisexual = new() { defName = "Bisexual" }, Asexual = new() { defName = "Asexual" }; }
 
 	public class Trait { public TraitDef def; public Trait(TraitDef def, int degree, bool forced) => this.def = def; }
 	public class TraitSet

@@ -70,11 +70,14 @@ public class JobTests
 		Pawn[] pawns = Enumerable.Range(0, 1000).Select(x => Make(30, geneTimeDivider)).ToArray();
 		Assert.All(pawns, x => Assert.Contains(x.story.traits.allTraits.Single().def, new[] { TraitDefOf.Gay, TraitDefOf.Bisexual }));
 		Assert.InRange(pawns.Count(x => x.story.traits.HasTrait(TraitDefOf.Gay)), 500, 700);
-		Pawn pawn = Make(30);
-		Assert.Empty(pawn.story.traits.allTraits);
-		pawn.story.traits.GainTrait(new Trait(TraitDefOf.Gay, 0, false));
-		pawn.genes.AddGene(geneTimeDivider);
-		PawnGenerator.TryGenerateSexualityTraitFor(pawn);
-		Assert.Single(pawn.story.traits.allTraits);
+		foreach (TraitDef sexuality in new[] { TraitDefOf.Gay, TraitDefOf.Asexual })
+		{
+			Pawn pawn = Make(30);
+			Assert.Empty(pawn.story.traits.allTraits);
+			pawn.story.traits.GainTrait(new Trait(sexuality, 0, false));
+			pawn.genes.AddGene(geneTimeDivider);
+			PawnGenerator.TryGenerateSexualityTraitFor(pawn);
+			Assert.Single(pawn.story.traits.allTraits);
+		}
 	}
 }
