@@ -17,7 +17,7 @@ namespace Xoa
 			Pawn pawn = __instance.pawn;
 			// Only reacts when the body gene itself was the one added or removed, and only forces
 			// female; removing the gene leaves gender as is.
-			if (addedOrRemovedGene == XoaHelper.geneXoaBody && pawn.gender != Gender.Female)
+			if (addedOrRemovedGene == XoaHelper.geneXoaBody && XoaHelper.IsXoaSized(pawn) && pawn.gender != Gender.Female)
 			{
 				pawn.gender = Gender.Female;
 				if (pawn.story.bodyType == BodyTypeDefOf.Male)
